@@ -116,11 +116,11 @@ namespace NetSDKCSControl
         private void DrawBar(Graphics g)
         {
             #region get bar width and rectangle height
-            // BarWidth is usually the largest multiple of 24 that fits in Width - 2*MarginLR - 2.
+            // BarWidth is the largest multiple of 24 that fits in Width - 2*MarginLR - 2.
             // For example, Width 500 gives 488 % 24 = 8, so BarWidth is 480.
             if ((Width - 2 * MarginLR - 2) % Hours == 0)
             {
-                BarWidth = Width - 2 * MarginLR;
+                BarWidth = Width - 2 * MarginLR - 2;
             }
             else
             {
@@ -358,7 +358,7 @@ namespace NetSDKCSControl
             {
                 return null;
             }
-            if (list.Count == 1 )            
+            if (list.Count <= 1)
             {
                 return list.ToArray();
             }
@@ -409,13 +409,12 @@ namespace NetSDKCSControl
             {
                 return -2;
             }
-            // DateTime only accepts hours 0 to 23 and minutes and seconds 0 to 59, so an end of
-            // 24:00:00 throws here.
-            DateTime xBeginTime = new DateTime(2000, 1, 1, x.BeginHour, x.BeginMinute, x.BeginSecond);
-            DateTime xEndTime   = new DateTime(2000, 1, 1, x.EndHour, x.EndMinute, x.EndSecond);
+            // Seconds of the day, so an end of 24:00:00 compares as the end of the day.
+            int xBeginTime = x.BeginHour * 3600 + x.BeginMinute * 60 + x.BeginSecond;
+            int xEndTime   = x.EndHour * 3600 + x.EndMinute * 60 + x.EndSecond;
 
-            DateTime yBeginTime = new DateTime(2000, 1, 1, y.BeginHour, y.BeginMinute, y.BeginSecond);
-            DateTime yEndTime   = new DateTime(2000, 1, 1, y.EndHour, y.EndMinute, y.EndSecond);
+            int yBeginTime = y.BeginHour * 3600 + y.BeginMinute * 60 + y.BeginSecond;
+            int yEndTime   = y.EndHour * 3600 + y.EndMinute * 60 + y.EndSecond;
             if (xBeginTime.CompareTo(xEndTime) > 0)
             {
                 return -3;
