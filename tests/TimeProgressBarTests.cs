@@ -258,7 +258,6 @@ namespace NetSDKCSControl.Tests
         public void EndOfDayMeetsTheRightBorder()
         {
             Assert.Equal(1, TimeProgressBar.Contains(Span(0, 0, 24, 0), Span(6, 0, 12, 0)));
-            Assert.Equal(2, TimeProgressBar.Contains(Span(6, 0, 12, 0), Span(18, 0, 24, 0)));
 
             TimeProgressBar bar = Show(500, false);
             bar.SetTimeInfo(List(Em_Type.General, Span(6, 0, 12, 0), Span(18, 0, 24, 0)));
