@@ -6,11 +6,18 @@ namespace NetSDKCSControl
     /// </summary>
     public class RecordTime
     {
-        public int BeginHour { get; set; }
-        public int BeginMinute { get; set; }
-        public int BeginSecond { get; set; }
-        public int EndHour { get; set; }
-        public int EndMinute { get; set; }
-        public int EndSecond { get; set; }
+        private int beginHour;
+        private int beginMinute;
+        private int beginSecond;
+        private int endHour;
+        private int endMinute;
+        private int endSecond;
+
+        public int BeginHour { get { return beginHour; } set { beginHour = value; } }
+        public int BeginMinute { get { return beginMinute; } set { beginMinute = value; } }
+        public int BeginSecond { get { return beginSecond; } set { beginSecond = value; } }
+        public int EndHour { get { return endHour; } set { endHour = value; } }
+        public int EndMinute { get { return endMinute; } set { endMinute = value; } }
+        public int EndSecond { get { return endSecond; } set { endSecond = value; } }
     }
 }

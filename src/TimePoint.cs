@@ -5,7 +5,10 @@ namespace NetSDKCSControl
     /// </summary>
     public class TimePoint
     {
-        public int Start { get; set; }
-        public int End { get; set; }
+        private int start;
+        private int end;
+
+        public int Start { get { return start; } set { start = value; } }
+        public int End { get { return end; } set { end = value; } }
     }
 }

@@ -5,7 +5,10 @@ namespace NetSDKCSControl
     /// </summary>
     public class TimePointInfo
     {
-        public Em_Type Type { get; set; }
-        public TimePoint[] TimePoints { get; set; }
+        private Em_Type type;
+        private TimePoint[] timePoints;
+
+        public Em_Type Type { get { return type; } set { type = value; } }
+        public TimePoint[] TimePoints { get { return timePoints; } set { timePoints = value; } }
     }
 }

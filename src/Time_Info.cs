@@ -5,7 +5,10 @@ namespace NetSDKCSControl
     /// </summary>
     public class Time_Info
     {
-        public Em_Type Type { get; set; }
-        public RecordTime[] Times { get; set; }
+        private Em_Type type;
+        private RecordTime[] times;
+
+        public Em_Type Type { get { return type; } set { type = value; } }
+        public RecordTime[] Times { get { return times; } set { times = value; } }
     }
 }
