@@ -128,11 +128,12 @@ namespace NetSDKCSControl.Tests
             AssertColor(bar.BackColor, bitmap, 250, 2);
             AssertBlankRows(bar, bitmap);
 
-            // With the header the bar moves down to y 18, below 25 ticks and their labels.
+            // With the header the bar moves down to y 18, below 25 ticks and their labels. x 254
+            // lies between the labels 12 and 13, in Arial or in the DejaVu Sans drawn in its place.
             bar = Show(500, true);
             bitmap = Grab(bar);
             AssertColor(Color.Black, bitmap, 250, 18);
-            AssertColor(bar.BackColor, bitmap, 250, 3);
+            AssertColor(bar.BackColor, bitmap, 254, 3);
             for (int i = 0; i <= 24; i++)
             {
                 int x = i * 20 + 5;
