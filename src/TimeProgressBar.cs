@@ -206,6 +206,7 @@ namespace NetSDKCSControl
             g.FillRectangle(new SolidBrush(BackColor), new RectangleF(MarginLR + 1, RectY + 2 * RectHeight + 3, BarWidth - 1, RectHeight));
 
             g.FillRectangle(new SolidBrush(BackColor), new RectangleF(MarginLR + 1, RectY + 3 * RectHeight + 4, BarWidth - 1, RectHeight));
+            g.Dispose();
         }
         #endregion
 
@@ -301,6 +302,7 @@ namespace NetSDKCSControl
                 }
             }
             #endregion
+            g.Dispose();
         }
 
         #region Change time format
