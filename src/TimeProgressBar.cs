@@ -376,6 +376,8 @@ namespace NetSDKCSControl
                 // current one, needs no change.
                 if(Contains(tempTime, list[i]) == 0)
                 {
+                    // The end goes into a copy, so the caller's spans keep their own ends.
+                    tempTime = new RecordTime { BeginHour = tempTime.BeginHour, BeginMinute = tempTime.BeginMinute, BeginSecond = tempTime.BeginSecond };
                     tempTime.EndHour = list[i].EndHour;
                     tempTime.EndMinute = list[i].EndMinute;
                     tempTime.EndSecond = list[i].EndSecond;
