@@ -128,7 +128,7 @@ namespace NetSDKCSControl
             }
             // Integer division, so the hour scale and the time-to-pixel mapping both use whole
             // pixels per hour. For example, 480 / 24 = 20.
-            HourWidth = (int) BarWidth / Hours;
+            HourWidth = BarWidth / Hours;
             
             if (IsWithHeader)
             {
@@ -142,11 +142,11 @@ namespace NetSDKCSControl
             // Height 40 without a header gives (40-3-5)/4 = 8.
             if ((Height - RectY - 5) % 4 == 0)
             {
-                RectHeight = (int) (Height - RectY - 5) / 4;
+                RectHeight = (Height - RectY - 5) / 4;
             }
             else
             {
-                RectHeight = (int) (Height - RectY - 5 - (Height - RectY - 5) % 4) / 4;
+                RectHeight = (Height - RectY - 5 - (Height - RectY - 5) % 4) / 4;
             }
             #endregion
 
