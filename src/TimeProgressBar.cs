@@ -249,8 +249,7 @@ namespace NetSDKCSControl
             #region draw recordtime on progress bar
             foreach (TimePointInfo timePoints in timePointList)
             {
-                Em_Type tempType = timePoints.Type;
-                switch(tempType)
+                switch(timePoints.Type)
                 {
                     case Em_Type.General:
                         // The row is blanked before its spans are painted. If two entries share a
