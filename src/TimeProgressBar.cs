@@ -365,8 +365,7 @@ namespace NetSDKCSControl
             }
             List<RecordTime> timeList = new List<RecordTime>();
 
-            RecordTime tempTime = new RecordTime();
-            tempTime = list[0];
+            RecordTime tempTime = list[0];
             for (int i = 1; i < list.Count; i++)
             {
                
@@ -386,7 +385,6 @@ namespace NetSDKCSControl
                 if(Contains(tempTime, list[i]) == 2)
                 {
                     timeList.Add(tempTime);
-                    tempTime = new RecordTime();
                     tempTime = list[i];
                 }
                 // The last span is always added. Entries with codes -1, -2 or -3 are skipped
