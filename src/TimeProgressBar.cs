@@ -171,7 +171,7 @@ namespace NetSDKCSControl
             if (IsWithHeader)
             {
                 // Draws 25 ticks, 0 to 24 inclusive, so both ends of the day are marked.
-                for (int i = 0; i <= 24; i++)
+                for (int i = 0; i <= Hours; i++)
                 {
                     g.DrawLine(new Pen(new SolidBrush(Color.Black)), new Point(i * HourWidth + MarginLR, MarginTopWithHeader - 5), new Point(i * HourWidth + MarginLR, MarginTopWithHeader));
                     // Labels are shifted left so they sit roughly centred over their tick.
