@@ -312,7 +312,7 @@ namespace NetSDKCSControl
                 return null;
             }
             // Seconds per pixel. For example, HourWidth 20 gives 180.
-            double SecondWidth = 3600.0 / HourWidth;
+            double secondsPerPixel = 3600.0 / HourWidth;
             TimePoint[] points = new TimePoint[recordTimes.Length];
             for (int i = 0; i < recordTimes.Length; i++)
             {
@@ -321,17 +321,17 @@ namespace NetSDKCSControl
                     points[i] = new TimePoint();
                     // The +1 skips the left border line. For example, 06:00:00 gives 21600/180 + 6
                     // = 126.
-                    points[i].Start = (int)((recordTimes[i].BeginHour * 3600 + recordTimes[i].BeginMinute * 60 + recordTimes[i].BeginSecond) / SecondWidth) + (MarginLR + 1);
+                    points[i].Start = (int)((recordTimes[i].BeginHour * 3600 + recordTimes[i].BeginMinute * 60 + recordTimes[i].BeginSecond) / secondsPerPixel) + (MarginLR + 1);
                     // An end later than midnight but shorter than one pixel would map onto the
                     // left border. It is forced one pixel further right so the span stays visible.
                     if (recordTimes[i].EndHour * 3600 + recordTimes[i].EndMinute * 60 + recordTimes[i].EndSecond > 0
-                        && recordTimes[i].EndHour * 3600 + recordTimes[i].EndMinute * 60 + recordTimes[i].EndSecond < SecondWidth)
+                        && recordTimes[i].EndHour * 3600 + recordTimes[i].EndMinute * 60 + recordTimes[i].EndSecond < secondsPerPixel)
                     {
                         points[i].End = MarginLR + 2;
                     }
                     else
                     {
-                        points[i].End = (int)((recordTimes[i].EndHour * 3600 + recordTimes[i].EndMinute * 60 + recordTimes[i].EndSecond) / SecondWidth) + (MarginLR + 1);
+                        points[i].End = (int)((recordTimes[i].EndHour * 3600 + recordTimes[i].EndMinute * 60 + recordTimes[i].EndSecond) / secondsPerPixel) + (MarginLR + 1);
                     }
                     // An end that lands one past the right border is pulled back so the fill stops
                     // before the border line. For example, 24:00:00 gives 480 + 6 = 486, which
