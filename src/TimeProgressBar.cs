@@ -311,7 +311,7 @@ namespace NetSDKCSControl
             {
                 return null;
             }
-            // Seconds per pixel. For example, HourWidth 20 gives 180.
+            // For example, HourWidth 20 gives 180.
             double secondsPerPixel = 3600.0 / HourWidth;
             TimePoint[] points = new TimePoint[recordTimes.Length];
             for (int i = 0; i < recordTimes.Length; i++)
